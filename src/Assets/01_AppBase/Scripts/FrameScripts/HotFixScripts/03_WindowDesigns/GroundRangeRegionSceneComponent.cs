@@ -1,0 +1,13 @@
+using DltFramework;
+using UnityEngine;
+
+public class GroundRangeRegionSceneComponent : SceneComponent
+{
+    public override void StartComponent()
+    {
+    }
+
+    public override void EndComponent()
+    {
+    }
+}

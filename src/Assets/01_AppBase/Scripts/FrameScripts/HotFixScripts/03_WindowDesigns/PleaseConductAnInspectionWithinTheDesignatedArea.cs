@@ -1,0 +1,21 @@
+using DltFramework;
+using TMPro;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+[RequireComponent(typeof(BaseWindowGenerateScripts))]
+public class PleaseConductAnInspectionWithinTheDesignatedArea : BaseWindow
+{
+    public override void Init()
+    {
+    }
+
+    protected override void InitView()
+    {
+    }
+
+    protected override void InitListener()
+    {
+    }
+}

@@ -1,0 +1,70 @@
+using Cysharp.Threading.Tasks;
+using VallezaFramework;
+using UnityEngine;
+
+public class MeterFailureIncidentSubmitSceneComponent : SceneComponent
+{
+    public int accidentIndex;
+    public string accidentName;
+    public int maxScore;
+    public float score;
+    public bool isSubmiting=false;
+    public bool istSubmitOver=false;
+
+    public override void StartComponent()
+    {
+    }
+    public override void EndComponent()
+    {
+    }
+    
+    [AddListenerEvent]
+    private void SetScore(float score)
+    {
+        this.score = score;
+    }
+    [AddListenerEvent]
+    private float GetScore()
+    {
+        return score;
+    }
+    [AddListenerEvent]
+    private bool GetIsSubmiting()
+    {
+        return isSubmiting;
+    }
+    [AddListenerEvent]
+    private bool GetIsSubmitOver()
+    {
+        return istSubmitOver;
+    }
+
+    [AddListenerEvent]
+    private async UniTask OnSubmit()
+    {
+        HideAllView();
+        HideView(typeof(EnvMove));
+        ShowView(typeof(MeterFailureIncidentSubmitScore));
+        isSubmiting = true;
+        string result = await CloudPlatform.ExpStep(RuntimeDataFrameComponent.Instance.recordId, accidentIndex.ToString(),
+            maxScore.ToString(), accidentName, score.ToString());
+        if (result == "success")
+        {
+            HideView(typeof(MeterFailureIncidentSubmitScore));
+            ShowView(typeof(MeterFailureIncidentSubmitScoreCompleted));
+            await UniTask.Delay(1000);
+            HideView(typeof(MeterFailureIncidentSubmitScoreCompleted));
+            ShowView(typeof(MeterFailureIncidentScore));
+            Debug.Log("上传成功");
+            istSubmitOver = true;
+            isSubmiting = false;
+        }
+        else
+        {
+            await OnSubmit();
+            Debug.Log("上传失败");
+        }
+
+        Debug.Log(result);
+    }
+}

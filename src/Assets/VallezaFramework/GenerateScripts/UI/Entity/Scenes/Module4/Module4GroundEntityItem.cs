@@ -1,0 +1,14 @@
+using VallezaFramework;
+using UnityEngine;
+
+public class Module4GroundEntityItem : EntityItem
+{
+    private void OnTriggerEnter(Collider other)
+    {
+        ListenerFrameComponent.Instance.playerPosSceneComponent.SetIsEnter(true);
+    }
+    private void OnTriggerExit(Collider other)
+    {
+        ListenerFrameComponent.Instance.playerPosSceneComponent.SetIsEnter(false);
+    }
+}

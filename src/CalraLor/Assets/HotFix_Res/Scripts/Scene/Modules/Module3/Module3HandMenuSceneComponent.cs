@@ -1,0 +1,14 @@
+using DltFramework;
+
+public class Module3HandMenuSceneComponent: SceneComponent
+{
+    public override void StartComponent()
+    {
+        ShowView(typeof(Module3HandMenu));
+        ListenerFrameComponent.Instance.module3HandMenu.MoveToHandMenuCanvas();
+    }
+
+    public override void EndComponent()
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using Cysharp.Threading.Tasks;
+using DltFramework;
+using UnityEngine;
+
+public class Module2HandMenuSceneComponent : SceneComponent
+{
+    public override void StartComponent()
+    {
+        ShowView(typeof(Module2HandMenu));
+        ListenerFrameComponent.Instance.module2HandMenu.MoveToHandMenuCanvas();
+    }
+
+    public override void EndComponent()
+    {
+    }
+}

@@ -1,0 +1,157 @@
+using Cysharp.Threading.Tasks;
+using VallezaFramework;
+using Microsoft.MixedReality.Toolkit.UI;
+using QRCodeSample;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using WorldAnchor = VallezaFramework.WorldAnchor;
+
+[RequireComponent (typeof(BaseWindowGenerateScripts))]
+public class Module5HandMenu : BaseWindow,IQRCode {
+
+	#region UI
+
+	private Image _returnUnSelect;
+	private Image _returnSelect;
+	private Interactable _returnInteractable;
+	private PressableButtonHoloLens2 _returnPressableButtonHoloLens2;
+	private Image _deviceFineTuningUnSelect;
+	private Image _deviceFineTuningSelect;
+	private GameObject _deviceFineTuning;
+	private Interactable _deviceFineTuningInteractable;
+	private PressableButtonHoloLens2 _deviceFineTuningPressableButtonHoloLens2;
+
+	#endregion
+
+	public override void Init() {
+		MRTKButtonListener.AddListener(_returnInteractable, _returnPressableButtonHoloLens2,
+			OnReturnEnter, OnReturnExit, OnReturnPressed, OnReturnRelease);
+		MRTKButtonListener.AddListener(_deviceFineTuningInteractable, _deviceFineTuningPressableButtonHoloLens2,
+			OnDeviceFineTuningEnter, OnDeviceFineTuningExit, OnDeviceFineTuningPressed, OnDeviceFineTuningRelease);
+		DisPlayObj(false, _deviceFineTuningUnSelect.gameObject, _deviceFineTuning);
+	}
+
+	protected override void InitView() {
+		BindUi(ref _returnUnSelect, "ReturnUnSelect");
+		BindUi(ref _returnSelect, "ReturnSelect");
+		BindUi(ref _returnInteractable, "Return");
+		BindUi(ref _returnPressableButtonHoloLens2, "Return");
+		BindUi(ref _deviceFineTuningUnSelect, "DeviceFineTuningUnSelect");
+		BindUi(ref _deviceFineTuningSelect, "DeviceFineTuningSelect");
+		BindUi(ref _deviceFineTuning, "DeviceFineTuning");
+		BindUi(ref _deviceFineTuningInteractable, "DeviceFineTuning");
+		BindUi(ref _deviceFineTuningPressableButtonHoloLens2, "DeviceFineTuning");
+	}
+
+	protected override void InitListener() { }
+
+	#region UI操作逻辑
+
+	private void OnDeviceFineTuningEnter() {
+		DisPlayObj(true, _deviceFineTuningSelect);
+		DisPlayObj(false, _deviceFineTuningUnSelect);
+	}
+
+	private void OnDeviceFineTuningExit() {
+		DisPlayObj(false, _deviceFineTuningSelect);
+		DisPlayObj(true, _deviceFineTuningUnSelect);
+	}
+
+	private void OnDeviceFineTuningPressed() {
+		ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonPressAudio();
+	}
+
+	private async void OnDeviceFineTuningRelease() {
+		if (!_deviceFineTuningInteractable.HasFocus && !_deviceFineTuningPressableButtonHoloLens2.IsTouching) return;
+		ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
+		await UniTask.Delay(245);
+
+		if (GetViewState(typeof(EnvMove))) {
+			HideView(typeof(EnvMove));
+		}
+		else {
+			ShowView(typeof(EnvMove));
+		}
+	}
+
+	private void OnReturnEnter() {
+		DisPlayObj(true, _returnSelect);
+		DisPlayObj(false, _returnUnSelect);
+	}
+
+	private void OnReturnExit() {
+		DisPlayObj(false, _returnSelect);
+		DisPlayObj(true, _returnUnSelect);
+	}
+
+	private void OnReturnPressed() {
+		ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
+	}
+
+	private async void OnReturnRelease() {
+		if (!_returnInteractable.HasFocus && !_returnPressableButtonHoloLens2.IsTouching) return;
+		ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonPressAudio();
+		await UniTask.Delay(245);
+
+		//防止报错
+		if (GetViewState(typeof(SceneAssetBundleLoad))) return;
+
+		if (!isScanning) {
+			if (GetViewState(typeof(SceneAssetBundleLoad))) return;
+			HideAllView();
+			DisplayEntity(false, "Env");
+			ShowView(typeof(SceneAssetBundleLoad));
+			SceneLoad("SelectModel", LoadSceneMode.Single);
+		}
+		else {
+			if (RuntimeDataFrameComponent.Instance.operationModel == RuntimeDataFrameComponent.OperationModel.AssessmentMode) {
+				if (!ListenerFrameComponent.Instance.module5SubmitSceneComponent.GetIsSubmiting()) {
+					if (!ListenerFrameComponent.Instance.module5SubmitSceneComponent.GetIsSubmitOver()) {
+						HideAllView();
+						ListenerFrameComponent.Instance.module5SubmitSceneComponent.OnSubmit();
+					}
+					else {
+						if (GetViewState(typeof(SceneAssetBundleLoad))) return;
+						HideAllView();
+						DisplayEntity(false, "Env");
+						ShowView(typeof(SceneAssetBundleLoad));
+						SceneLoad("SelectModel", LoadSceneMode.Single);
+					}
+				}
+			}
+			else {
+				HideAllView();
+				//防止报错
+				if (GetViewState(typeof(SceneAssetBundleLoad))) return;
+				DisplayEntity(false, "Env");
+				ShowView(typeof(SceneAssetBundleLoad));
+				SceneLoad("SelectModel", LoadSceneMode.Single);
+			}
+		}
+	}
+
+	#endregion
+
+	[AddListenerEvent]
+	private void MoveToHandMenuCanvas() {
+		transform.SetParent(GetEntity("HandMenuCanvas").transform);
+		transform.localPosition = new Vector3(0, 0, 0);
+		transform.localRotation = Quaternion.identity;
+		transform.localScale = new Vector3(1, 1, 1);
+	}
+
+
+	private bool isScanning = false;
+
+	public void FirstScan(string scanContent) {
+		isScanning = true;
+		DisPlayObj(true, _deviceFineTuningUnSelect.gameObject, _deviceFineTuning.gameObject);
+	}
+
+	public void UpdateScan(string scanContent) { }
+
+	public void IsRecogniszeSucceed(bool isRecogniszeSucceed) { }
+
+	public void QRContent(string QRContent) { }
+}

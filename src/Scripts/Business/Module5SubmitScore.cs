@@ -1,0 +1,46 @@
+using VallezaFramework;
+using Microsoft.MixedReality.Toolkit.Input;
+using Microsoft.MixedReality.Toolkit.Utilities.Solvers;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using WorldAnchor = VallezaFramework.WorldAnchor;
+
+[RequireComponent(typeof(BaseWindowGenerateScripts))]
+public class Module5SubmitScore : BaseWindow {
+	#region UI
+
+	private Follow _followFollow;
+	private TextMeshProUGUI _content;
+
+	#endregion
+
+	private int count = 0;
+	public override void Init() {
+		AddTask("上传等待", 0.5f, 0,() => { }, () => { },
+			() => {
+				count++;
+				if (count % 3 == 0) {
+					_content.text = "上传等待.";
+				}
+				else if (count % 3 == 1) {
+					_content.text = "上传等待..";
+				}
+				else if (count % 3 == 2) {
+					_content.text = "上传等待...";
+				}
+			});
+	}
+
+	protected override void InitView() {
+		BindUi(ref _followFollow, "Follow");
+		BindUi(ref _content, "Follow/Content");
+	}
+
+	protected override void InitListener() { }
+
+	public override void OnViewDestroy() {
+		base.OnViewDestroy();
+		RemoveTask("上传等待");
+	}
+}

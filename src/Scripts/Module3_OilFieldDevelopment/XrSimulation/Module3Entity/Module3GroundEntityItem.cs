@@ -1,0 +1,16 @@
+using VallezaFramework;
+using UnityEngine;
+
+public class Module3GroundEntityItem : EntityItem
+{
+    private void OnTriggerEnter(Collider other)
+    {
+        ListenerFrameComponent.Instance.playerPosSceneComponent.SetIsEnter(true);
+    }
+
+    private void OnTriggerExit(Collider other)
+    {
+        ListenerFrameComponent.Instance.playerPosSceneComponent.SetIsEnter(false);
+
+    }
+}

@@ -1,0 +1,19 @@
+using DltFramework;
+using TMPro;
+using UnityEngine;
+
+[RequireComponent(typeof(BaseWindowGenerateScripts))]
+public class Module4Upload : BaseWindow
+{
+    public override void Init()
+    {
+    }
+
+    protected override void InitView()
+    {
+    }
+
+    protected override void InitListener()
+    {
+    }
+}
