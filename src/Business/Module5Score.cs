@@ -5,8 +5,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.Windows.Speech;
-using WorldAnchor = VallezaFramework.WorldAnchor;
 
 [RequireComponent (typeof(BaseWindowGenerateScripts))]
 public class Module5Score : BaseWindow {

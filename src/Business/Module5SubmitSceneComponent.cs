@@ -1,6 +1,5 @@
 using Cysharp.Threading.Tasks;
 using VallezaFramework;
-using AudioSettings = VallezaFramework.AudioSettings;
 
 public class Module5SubmitSceneComponent : SceneComponent {
 	public int accidentIndex;

@@ -2,7 +2,6 @@ using VallezaFramework;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using WorldAnchor = VallezaFramework.WorldAnchor;
 
 [RequireComponent (typeof(BaseWindowGenerateScripts))]
 public class Module5SubmitScoreCompleted : BaseWindow {

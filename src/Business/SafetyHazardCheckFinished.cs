@@ -6,7 +6,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using WorldAnchor = VallezaFramework.WorldAnchor;
 using RuntimeDataFrameComponent = VallezaFramework.RuntimeDataFrameComponent;
 using ListenerFrameComponent = VallezaFramework.ListenerFrameComponent;
 

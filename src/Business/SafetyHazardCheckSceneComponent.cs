@@ -7,8 +7,6 @@ using Microsoft.MixedReality.Toolkit.Utilities;
 using Microsoft.MixedReality.Toolkit.Utilities.Solvers;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.Windows.Speech;
-using AudioSettings = VallezaFramework.AudioSettings;
 using ListenerFrameComponent = VallezaFramework.ListenerFrameComponent;
 using RuntimeDataFrameComponent = VallezaFramework.RuntimeDataFrameComponent;
 

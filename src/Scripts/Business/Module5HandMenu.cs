@@ -5,7 +5,6 @@ using QRCodeSample;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using WorldAnchor = VallezaFramework.WorldAnchor;
 
 [RequireComponent (typeof(BaseWindowGenerateScripts))]
 public class Module5HandMenu : BaseWindow,IQRCode {

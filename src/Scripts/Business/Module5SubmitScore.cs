@@ -4,7 +4,6 @@ using Microsoft.MixedReality.Toolkit.Utilities.Solvers;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using WorldAnchor = VallezaFramework.WorldAnchor;
 
 [RequireComponent(typeof(BaseWindowGenerateScripts))]
 public class Module5SubmitScore : BaseWindow {

@@ -4,7 +4,6 @@ using System.Reflection;
 using VallezaFramework;
 
 using Cysharp.Threading.Tasks;
-using Cysharp.Threading.Tasks.Linq;
 using UnityEngine;
 
 public class GameStartInitSceneComponent : SceneComponent

@@ -1,7 +1,6 @@
-using DltFramework;
+using VallezaFramework;
 using Microsoft.MixedReality.Toolkit.UI;
 using Microsoft.MixedReality.Toolkit.Utilities.Solvers;
-using Models;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;

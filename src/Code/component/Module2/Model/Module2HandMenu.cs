@@ -1,9 +1,7 @@
 using System;
 using Cysharp.Threading.Tasks;
-using DltFramework;
-using HighlightingSystem;
+using VallezaFramework;
 using Microsoft.MixedReality.Toolkit.UI;
-using Models;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
@@ -183,7 +181,7 @@ public class Module2HandMenu : BaseWindow,IQRCode
             {
                 switch (RuntimeDataFrameComponent.Instance.operationModel)
                 {
-                    case RuntimeDataFrameComponent.OperationModel.TrainingMode:
+                    case RuntimeDataFrameComponent.OperationModel.PracticeMode:
                     default:
                     {
                         if (GetViewState(typeof(SceneAssetBundleLoad)))

@@ -1,5 +1,4 @@
-using DltFramework;
-using Models;
+using VallezaFramework;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

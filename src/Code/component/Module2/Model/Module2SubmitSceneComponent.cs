@@ -1,6 +1,5 @@
 using Cysharp.Threading.Tasks;
-using DltFramework;
-using Models;
+using VallezaFramework;
 using UnityEngine;
 
 public class Module2SubmitSceneComponent : SceneComponent

@@ -1,4 +1,4 @@
-using DltFramework;
+using VallezaFramework;
 using Microsoft.MixedReality.Toolkit.Utilities.Solvers;
 using UnityEngine;
 using UnityEngine.Events;

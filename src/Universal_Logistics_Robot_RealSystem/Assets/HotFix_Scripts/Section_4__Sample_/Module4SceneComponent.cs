@@ -1,4 +1,4 @@
-using DltFramework;
+using VallezaFramework;
 
 public class Module4SceneComponent : SceneComponent,IQRCode
 {

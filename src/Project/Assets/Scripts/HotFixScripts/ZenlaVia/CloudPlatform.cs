@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using VallezaFramework;
-using VallezaFramework.SelectModel;
 using HotFix;
 using UnityEngine;
 using UnityEngine.Networking;

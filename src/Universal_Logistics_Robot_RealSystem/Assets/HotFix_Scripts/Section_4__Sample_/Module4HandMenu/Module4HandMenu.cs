@@ -1,5 +1,5 @@
 using Cysharp.Threading.Tasks;
-using DltFramework;
+using VallezaFramework;
 using Microsoft.MixedReality.Toolkit.UI;
 using System;
 using TMPro;
@@ -162,7 +162,7 @@ public class Module4HandMenu : BaseWindow,IQRCode
         else
         {
             //考核模式下的返回
-            if (RuntimeDataFrameComponent.Instance.operationModel == DltFramework.RuntimeDataFrameComponent.OperationModel.AssessmentMode)
+            if (RuntimeDataFrameComponent.Instance.operationModel == VallezaFramework.RuntimeDataFrameComponent.OperationModel.AssessmentMode)
             {
                 //如果没有提交成绩且不处于提交成绩状态-》提交成绩
                 if (!ListenerFrameComponent.Instance.module4SubmitSceneComponent.GetIsSubmiting()&&!ListenerFrameComponent.Instance.module4SubmitSceneComponent.GetIsSubmitOver())

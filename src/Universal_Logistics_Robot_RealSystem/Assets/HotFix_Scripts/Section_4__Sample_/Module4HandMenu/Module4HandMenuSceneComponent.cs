@@ -1,4 +1,4 @@
-using DltFramework;
+using VallezaFramework;
 
 /// <summary>
 /// 模块4 手部菜单

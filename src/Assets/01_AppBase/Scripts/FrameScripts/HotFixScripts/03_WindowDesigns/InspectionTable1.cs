@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
-using DltFramework;
+using VallezaFramework;
 using Microsoft.MixedReality.Toolkit.UI;
 using Microsoft.MixedReality.Toolkit.Utilities.Solvers;
 using UnityEngine;
 using UnityEngine.UI;
 using Cysharp.Threading.Tasks;
 using UnityEngine.Events;
-using static DltFramework.RuntimeDataFrameComponent;
+using static VallezaFramework.RuntimeDataFrameComponent;
 
 [RequireComponent(typeof(BaseWindowGenerateScripts))]
 public class InspectionTable1 : BaseWindow

@@ -1,12 +1,12 @@
 using System;
-using DltFramework;
+using VallezaFramework;
 using Microsoft.MixedReality.Toolkit.UI;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Cysharp.Threading.Tasks;
-using static DltFramework.RuntimeDataFrameComponent;
+using static VallezaFramework.RuntimeDataFrameComponent;
 
 [RequireComponent(typeof(BaseWindowGenerateScripts))]
 public class InspectionTable1Finished : BaseWindow

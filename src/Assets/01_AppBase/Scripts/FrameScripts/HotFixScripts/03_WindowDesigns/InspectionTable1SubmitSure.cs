@@ -1,11 +1,11 @@
 using System;
-using DltFramework;
+using VallezaFramework;
 using Microsoft.MixedReality.Toolkit.UI;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Cysharp.Threading.Tasks;
-using static DltFramework.RuntimeDataFrameComponent;
+using static VallezaFramework.RuntimeDataFrameComponent;
 
 [RequireComponent(typeof(BaseWindowGenerateScripts))]
 public class InspectionTable1SubmitSure : BaseWindow

@@ -1,5 +1,5 @@
 using System;
-using DltFramework;
+using VallezaFramework;
 using Microsoft.MixedReality.Toolkit.UI;
 using UnityEngine;
 using UnityEngine.UI;

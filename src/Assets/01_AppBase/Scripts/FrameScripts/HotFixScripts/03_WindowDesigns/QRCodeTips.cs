@@ -1,4 +1,4 @@
-using DltFramework;
+using VallezaFramework;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;

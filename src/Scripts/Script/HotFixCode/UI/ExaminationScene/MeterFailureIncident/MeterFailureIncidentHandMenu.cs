@@ -1,6 +1,6 @@
 using System;
 using Cysharp.Threading.Tasks;
-using DltFramework;
+using VallezaFramework;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -1,6 +1,6 @@
 using System;
 using Cysharp.Threading.Tasks;
-using DltFramework;
+using VallezaFramework;
 using QRCodeSample;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-using DltFramework;
+using VallezaFramework;
 using Microsoft.MixedReality.Toolkit.UI;
 using Microsoft.MixedReality.Toolkit.Utilities.Solvers;
 using QRCodeSample;

@@ -1,7 +1,6 @@
 using System;
 using Cysharp.Threading.Tasks;
 using VallezaFramework;
-using VallezaFramework.SelectModel;
 using Microsoft.MixedReality.Toolkit.UI;
 using Microsoft.MixedReality.Toolkit.Utilities.Solvers;
 using UnityEngine;
