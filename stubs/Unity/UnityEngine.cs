@@ -175,6 +175,11 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
+        public T[] GetComponents<T>()
+        {
+            return components.OfType<T>().ToArray();
+        }
+
         public Component GetComponent(Type type)
         {
             return components.FirstOrDefault(type.IsInstanceOfType);

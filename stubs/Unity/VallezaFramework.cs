@@ -430,7 +430,8 @@ namespace VallezaFramework
 
     public class SceneLoadFrameComponent
     {
-        private const int ProgressFrames = 5;
+        private const int ProgressSteps = 5;
+        private const int FramesPerStep = 10;
         private static SceneLoadFrameComponent instance;
         private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         private string loading;
@@ -472,9 +473,10 @@ namespace VallezaFramework
         private void OnFrame()
         {
             if (loading == null) return;
-            if (progressFrame < ProgressFrames)
+            if (progressFrame < ProgressSteps * FramesPerStep)
             {
-                float progress = (float)progressFrame++ / (ProgressFrames - 1);
+                if (progressFrame++ % FramesPerStep != 0) return;
+                float progress = (float)(progressFrame / FramesPerStep) / (ProgressSteps - 1);
                 foreach (var view in ViewFrameComponent.Instance.Views.Where(v => v.gameObject.activeSelf).OfType<IHotFixAssetBundleLoadProgress>().ToList())
                 {
                     Engine.Guard(() => view.AssetBundleLoadProgress(progress));
