@@ -256,9 +256,9 @@ public class Player
             {
                 var text = component switch
                 {
-                    TextMeshProUGUI tmp => tmp.text,
-                    Text uiText => uiText.text,
-                    TMP_InputField input => input.text,
+                    TextMeshProUGUI tmp => tmp.text ?? "",
+                    Text uiText => uiText.text ?? "",
+                    TMP_InputField input => input.text ?? "",
                     Slider slider => slider.value.ToString(CultureInfo.InvariantCulture),
                     _ => null
                 };
