@@ -11,6 +11,7 @@ using Xunit;
 public sealed class App : IDisposable
 {
     public readonly CloudPlatformServer Platform;
+    public readonly int Port;
     public readonly string Storage = Path.Combine(Path.GetTempPath(), "games-tests-" + Guid.NewGuid().ToString("N"));
     public readonly List<string> PlatformPrinted = new List<string>();
     public Player Player = new Player();
@@ -20,12 +21,12 @@ public sealed class App : IDisposable
     {
         var free = new TcpListener(IPAddress.Loopback, 0);
         free.Start();
-        int port = ((IPEndPoint)free.LocalEndpoint).Port;
+        Port = ((IPEndPoint)free.LocalEndpoint).Port;
         free.Stop();
-        Platform = new CloudPlatformServer(port) { Print = PlatformPrinted.Add };
+        Platform = new CloudPlatformServer(Port) { Print = PlatformPrinted.Add };
         Directory.CreateDirectory(Storage);
         prepareStorage?.Invoke(Storage);
-        Environment.SetEnvironmentVariable("CLOUD_PLATFORM_URL", "http://127.0.0.1:" + port);
+        Environment.SetEnvironmentVariable("CLOUD_PLATFORM_URL", "http://127.0.0.1:" + Port);
         Environment.SetEnvironmentVariable("DEVICE_STORAGE", Storage);
         Screen = Player.Boot();
     }

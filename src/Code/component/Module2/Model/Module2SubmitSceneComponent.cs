@@ -56,7 +56,7 @@ public class Module2SubmitSceneComponent : SceneComponent
         ShowView(typeof(Module2SubmitScore));
         isSubmiting = true;
         var result = await CloudPlatform.ExpStep(RuntimeDataFrameComponent.Instance.recordId,
-            accidentIndex.ToString(),maxScore.ToString(),accidentName, score.ToString());
+            accidentIndex.ToString(),maxScore.ToString(),accidentName, GetScore().ToString());
         if (result == "success")
         {
             HideView(typeof(Module2SubmitScore));

@@ -109,7 +109,7 @@ public class Module4SubmitSceneComponent : SceneComponent
         ShowView(typeof(Module4SubmitScore));
         isSubmiting = true;
 
-        string result = await CloudPlatform.ExpStep(RuntimeDataFrameComponent.Instance.recordId, accidentIndex.ToString(), maxScore.ToString(), this.accidentName, score.ToString());
+        string result = await CloudPlatform.ExpStep(RuntimeDataFrameComponent.Instance.recordId, accidentIndex.ToString(), maxScore.ToString(), this.accidentName, GetScore().ToString());
         if (result == "success")
         {
             HideView(typeof(Module4SubmitScore));

@@ -70,7 +70,7 @@ public class Module3SubmitSceneComponent : SceneComponent
         HideView(typeof(EnvMove));
         ShowView(typeof(Module3SubmitScore));
         isSubmiting = true;
-        string result = await CloudPlatform.ExpStep(RuntimeDataFrameComponent.Instance.recordId,accidentIndex.ToString(),maxScore.ToString(),accidentName,score.ToString());
+        string result = await CloudPlatform.ExpStep(RuntimeDataFrameComponent.Instance.recordId,accidentIndex.ToString(),maxScore.ToString(),accidentName,GetScore().ToString());
         if (result == "success")
         {
             HideView(typeof(Module3SubmitScore));
