@@ -203,8 +203,8 @@ public class Player
         {
             var values = component.GetType().GetMembers(BindingFlags.Instance | BindingFlags.Public)
                 .Where(m => (m is FieldInfo || m is PropertyInfo p && p.GetIndexParameters().Length == 0) && m.DeclaringType != typeof(Component) && m.DeclaringType != typeof(UnityEngine.Object))
-                .Select(m => m.Name + " " + Format(m is FieldInfo f ? f.GetValue(component) : ((PropertyInfo)m).GetValue(component)));
-            text.AppendLine($"  {component.GetType().Name}: {string.Join(", ", values)}");
+                .Select(m => m.Name + " " + Format(m is FieldInfo f ? f.GetValue(component) : ((PropertyInfo)m).GetValue(component))).ToList();
+            text.AppendLine("  " + component.GetType().Name + (values.Count > 0 ? ": " + string.Join(", ", values) : ""));
         }
         return text.ToString().TrimEnd();
     }
