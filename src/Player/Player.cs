@@ -222,7 +222,7 @@ public class Player
     {
         var words = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length < 2) return "call <Component> <method> [args]";
-        var component = Engine.Objects.SelectMany(o => o.GetComponents<Component>()).FirstOrDefault(c => c.GetType().Name == words[0]);
+        var component = Engine.AllComponents(true).FirstOrDefault(c => c.GetType().Name == words[0]);
         if (component == null) return "no " + words[0] + " in this scene";
         var method = component.GetType().GetMethods().FirstOrDefault(m => m.Name == words[1] && m.GetParameters().Length == words.Length - 2);
         if (method == null) return words[0] + " has no public " + words[1] + " taking " + (words.Length - 2) + " argument(s)";

@@ -13,6 +13,7 @@ using VallezaFramework;
 
 public static class Scenes
 {
+    // The plant model of the module scene being built: its parts are hidden with it until the code is scanned.
     private static GameObject env;
     private static readonly string[] Hazards = { "pPlane2", "aq_zx2", "aq_fyt", "zks_anq_shui", "sph", "aq_dnq", "zks_nei_mhj_mhq3" };
 
@@ -55,15 +56,15 @@ public static class Scenes
         });
         ModuleScene("MeterFailureIncident", typeof(GroundEntityItem), () =>
         {
-            Entity("xsq", Env(), typeof(MeshOutline)).GetComponent<MeshOutline>().enabled = false;
+            Entity("xsq", env, typeof(MeshOutline)).GetComponent<MeshOutline>().enabled = false;
             Add<MeterFailureIncidentHandMenuSceneComponent>();
             Add<MeterFailureIncidentSceneComponent>();
             Submit<MeterFailureIncidentSubmitSceneComponent>(1, "仪表失灵事故", 5);
         });
         ModuleScene("CentrifugalPumpCatchFire", typeof(GroundEntityItem), () =>
         {
-            Entity("tx2", Env(), typeof(ParticleSystem)).SetActive(false);
-            Entity("tx8", Env(), typeof(ParticleSystem)).SetActive(false);
+            Entity("tx2", env, typeof(ParticleSystem)).SetActive(false);
+            Entity("tx8", env, typeof(ParticleSystem)).SetActive(false);
             Touchable("worker_miehuo").SetActive(false);
             Touchable("FireExtinguisher", typeof(MeshOutline), typeof(BoundingBox));
             Touchable("dop_fm_kg2_2", typeof(MeshOutline), typeof(BoundingBox));
@@ -74,7 +75,7 @@ public static class Scenes
         });
         ModuleScene("FlangeLeak", typeof(GroundEntityItem), () =>
         {
-            Entity("jxfaq_effect", Env());
+            Entity("jxfaq_effect", env);
             Touchable("dop_fm_kg1_2", typeof(MeshOutline), typeof(BoundingBox));
             Set(Add<FlangeLeakSceneComponent>(), "valveCloseDuration", 1f);
             Submit<FlangeLeakSubmitSceneComponent>(3, "法兰泄漏事故", 5);
@@ -232,12 +233,6 @@ public static class Scenes
         Set(submit, "maxScore", maxScore);
     }
 
-    // The plant model of the module scene being built: its parts are hidden with it until the code is scanned.
-    private static GameObject Env()
-    {
-        return env;
-    }
-
     private static GameObject Entity(string name, GameObject parent, params Type[] components)
     {
         var entity = new GameObject(name);
@@ -251,7 +246,7 @@ public static class Scenes
     // bounding boxes start off.
     private static GameObject Touchable(string name, params Type[] components)
     {
-        var entity = Entity(name, Env(), components);
+        var entity = Entity(name, env, components);
         var interactable = entity.AddComponent<Interactable>();
         interactable.InteractableEvents.Clear();
         interactable.InteractableEvents.Add(new InteractableEvent { ReceiverType = typeof(InteractableOnTouchReceiver) });

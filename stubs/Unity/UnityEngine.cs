@@ -107,17 +107,9 @@ namespace UnityEngine
             }
         }
 
-        public static void Destroy(Object obj)
+        public static void Destroy(GameObject go)
         {
-            if (!obj) return;
-            if (obj is Component c && !(obj is Transform))
-            {
-                c.gameObject.components.Remove(c);
-                Engine.SendMessage(c, "OnDestroy");
-                c.destroyed = true;
-                return;
-            }
-            var go = obj is Component comp ? comp.gameObject : (GameObject)obj;
+            if (!go) return;
             foreach (var child in go.transform.children.ToList())
             {
                 Destroy(child.gameObject);
@@ -141,7 +133,6 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelf_ = true;
         public Transform transform { get; }
 
         public GameObject(string name = "New Game Object")
@@ -154,18 +145,14 @@ namespace UnityEngine
 
         public GameObject gameObject => this;
 
-        public bool activeSelf
-        {
-            get { return activeSelf_; }
-            internal set { activeSelf_ = value; }
-        }
+        public bool activeSelf { get; internal set; } = true;
 
-        public bool activeInHierarchy => activeSelf_ && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)
         {
-            if (activeSelf_ == value) return;
-            activeSelf_ = value;
+            if (activeSelf == value) return;
+            activeSelf = value;
             if (value && activeInHierarchy) Engine.AwakeAll(this);
         }
 
@@ -183,11 +170,6 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             return components.FirstOrDefault(type.IsInstanceOfType);
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return transform.GetComponentInChildren<T>();
         }
 
         public T AddComponent<T>() where T : Component
@@ -426,12 +408,9 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public float length { get; }
-
-        public AudioClip(string name, float length = 0)
+        public AudioClip(string name)
         {
             this.name = name;
-            this.length = length;
         }
     }
 
