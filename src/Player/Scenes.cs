@@ -49,6 +49,7 @@ public static class Scenes
             Add<Module5HandMenuSceneComponent>();
             Add<Module5SceneComponent>();
             Submit<Module5SubmitSceneComponent>(7, "安全隐患排查", 20);
+            Set(UnityEngine.Object.FindObjectOfType<PlayerPosSceneComponent>(), "isOpen", true);
             var check = Add<SafetyHazardCheckSceneComponent>();
             check.SafetyHazardCheckEntityName = new List<string>(Hazards);
             check.RandomCount = 4;

@@ -3,7 +3,7 @@ using Xunit;
 
 public class HuntTests
 {
-    private static readonly string[] Hazards = { "pPlane2", "aq_zx2", "aq_fyt", "zks_anq_shui", "sph", "aq_dnq", "zks_nei_mhj_mhq3" };
+    internal static readonly string[] Hazards = { "pPlane2", "aq_zx2", "aq_fyt", "zks_anq_shui", "sph", "aq_dnq", "zks_nei_mhj_mhq3" };
 
     // The hazards the wearer sees after the scan.
     private static string[] Shown(App app, string mode)

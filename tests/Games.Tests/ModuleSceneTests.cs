@@ -50,6 +50,15 @@ public class ModuleSceneTests
         Assert.Contains(View, app.Run("press Module2AlreadyKnown/DialogSmall/AlreadyKnown"));
         Assert.DoesNotContain(View, app.Run("enter Ground"));
         Assert.Contains(View, app.Run("leave Ground"));
+        using var hunt = new App();
+        hunt.Open("PracticeMode", 4);
+        Assert.Contains(View, hunt.Run("scan plant", "leave Ground"));
+        Assert.DoesNotContain(View, hunt.Run("enter Ground"));
+        foreach (var hazard in HuntTests.Hazards) hunt.Run("touch " + hazard, "wait 1");
+        var screen = hunt.Run("leave Ground");
+        Assert.StartsWith("== Module5\n", screen);
+        Assert.Contains("[SafetyHazardCheckFinished]", screen);
+        Assert.DoesNotContain(View, screen);
     }
 
     [Fact]
