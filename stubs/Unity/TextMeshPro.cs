@@ -10,7 +10,9 @@ namespace TMPro
 
     public class TMP_InputField : MonoBehaviour
     {
-        public string text { get; set; } = "";
+        private string _text = "";
+
+        public string text { get => _text; set => _text = value ?? ""; }
 
         public void Select()
         {

@@ -52,6 +52,9 @@ public class AccountTests
             Assert.Equal(0, Names(screen));
             Assert.DoesNotContain("exception", screen);
             Assert.Contains("[Login]", app.Run("press AccountSelect/Return"));
+            screen = app.Run("press Login/AccountSelection", "press AccountSelect/Sure", "press Login/Login");
+            Assert.Contains("ErrorContent: 账号和密码不能为空", screen);
+            Assert.Empty(app.Platform.Records);
         }
     }
 
