@@ -57,8 +57,9 @@ public class Module5SubmitSceneComponent : SceneComponent {
 			
 		}
 		else {
-			await OnSubmit();
 			UnityEngine.Debug.Log("上传失败");
+			await UniTask.Delay(1000);
+			OnSubmit();
 		}
 		UnityEngine.Debug.Log(result);
 	}

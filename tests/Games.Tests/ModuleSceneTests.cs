@@ -70,4 +70,23 @@ public class ModuleSceneTests
         Assert.Contains("[Module2Countdown]", screen);
         Assert.DoesNotContain("[PleaseConductAnInspectionWithinTheDesignatedArea]", screen);
     }
+
+    [Fact]
+    public void InAssessmentARefusedUploadIsLoggedAndRetriedOnceASecondInEveryModule()
+    {
+        var modules = new[] { ("Module2", 1, -1), ("Module3", 2, -1), ("Module4", 3, -1), ("Module5", 4, -1),
+            ("MeterFailureIncident", 0, 0), ("CentrifugalPumpCatchFire", 0, 1), ("FlangeLeak", 0, 2) };
+        foreach (var (module, item, incident) in modules)
+        {
+            using var app = new App();
+            app.Open("AssessmentMode", item, incident);
+            app.Run("scan plant");
+            if (incident < 0 && item < 4) app.Run($"press {module}AlreadyKnown/DialogSmall/AlreadyKnown");
+            app.Platform.Dispose();
+            app.Run($"press {module}HandMenu/Return");
+            var screen = app.Run("wait 2");
+            Assert.Contains($"[{module}SubmitScore]", screen);
+            Assert.Equal(2, screen.Split("上传失败").Length - 1);
+        }
+    }
 }

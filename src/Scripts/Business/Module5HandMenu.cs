@@ -85,12 +85,12 @@ public class Module5HandMenu : BaseWindow,IQRCode {
 	}
 
 	private void OnReturnPressed() {
-		ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
+		ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonPressAudio();
 	}
 
 	private async void OnReturnRelease() {
 		if (!_returnInteractable.HasFocus && !_returnPressableButtonHoloLens2.IsTouching) return;
-		ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonPressAudio();
+		ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
 		await UniTask.Delay(245);
 
 		//防止报错

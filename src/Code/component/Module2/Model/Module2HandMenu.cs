@@ -120,14 +120,14 @@ public class Module2HandMenu : BaseWindow,IQRCode
 
     private void OnInspectionTablePressed()
     {
-        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
+        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonPressAudio();
     }
     
     private async void OnInspectionTableReleased()
     {
         if (_inspectionTableInteractable.HasFocus || _inspectionTablePressableButtonHoloLens2.IsTouching)
         {
-            ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonPressAudio();
+            ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
             await UniTask.Delay(TimeSpan.FromMilliseconds(245));
             if (GetViewState(typeof(InspectionTable1)))
             {
@@ -157,14 +157,14 @@ public class Module2HandMenu : BaseWindow,IQRCode
 
     private void OnReturnPressed()
     {
-        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
+        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonPressAudio();
     }
 
     private async void OnReturnRelease()
     {
         if (_returnInteractable.HasFocus || _returnPressableButtonHoloLens2.IsTouching)
         {
-            ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonPressAudio();
+            ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
             await UniTask.Delay(TimeSpan.FromMilliseconds(245));
             if (!isScanning)
             {

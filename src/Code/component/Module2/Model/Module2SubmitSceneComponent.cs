@@ -70,8 +70,9 @@ public class Module2SubmitSceneComponent : SceneComponent
         }
         else 
         {
-            await OnSubmit();
             Debug.Log("上传失败");
+            await UniTask.Delay(1000);
+            OnSubmit();
         }
         Debug.Log(result);
     }

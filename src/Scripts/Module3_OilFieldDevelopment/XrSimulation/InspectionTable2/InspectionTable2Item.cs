@@ -39,7 +39,7 @@ public class InspectionTable2Item : ChildBaseWindow
         if (!_eventInteractable.HasFocus && !_eventPressableButtonHoloLens2.IsTouching)
             return;
 
-        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonPressAudio();
+        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
         await UniTask.Delay(System.TimeSpan.FromMilliseconds(245));
         ListenerFrameComponent.Instance.inspectionTable2.OnSelect(_itemType, itemIndex);
     }

@@ -123,8 +123,9 @@ public class Module4SubmitSceneComponent : SceneComponent
         }
         else
         {
-            await OnSubmit();
             UnityEngine.Debug.Log("上传失败");
+            await UniTask.Delay(TimeSpan.FromSeconds(1));
+            OnSubmit();
         }
 
         UnityEngine.Debug.Log(result);

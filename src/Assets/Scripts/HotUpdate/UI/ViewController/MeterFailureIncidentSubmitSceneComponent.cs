@@ -61,8 +61,9 @@ public class MeterFailureIncidentSubmitSceneComponent : SceneComponent
         }
         else
         {
-            await OnSubmit();
             Debug.Log("上传失败");
+            await UniTask.Delay(1000);
+            OnSubmit();
         }
 
         Debug.Log(result);

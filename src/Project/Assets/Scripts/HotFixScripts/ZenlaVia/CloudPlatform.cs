@@ -118,7 +118,7 @@ public class CloudPlatform
             {
                 param += "&";
             }
-            param += kv.Key + "=" + kv.Value;
+            param += kv.Key + "=" + System.Uri.EscapeDataString(kv.Value);
         }
         return System.Text.RegularExpressions.Regex.Unescape(param);
     }

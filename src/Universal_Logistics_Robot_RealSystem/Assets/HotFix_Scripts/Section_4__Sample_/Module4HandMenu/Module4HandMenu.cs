@@ -98,7 +98,7 @@ public class Module4HandMenu : BaseWindow,IQRCode
     }
     private void OnInspectionTablePressed()
     {
-        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
+        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonPressAudio();
     }
 
     private async void OnInspectionTableReleased()
@@ -107,7 +107,7 @@ public class Module4HandMenu : BaseWindow,IQRCode
         {
             return;
         }
-        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonPressAudio();
+        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
         await UniTask.Delay(TimeSpan.FromMilliseconds(245));
 
         if (GetViewState(typeof(InspectionTable3)))
@@ -137,7 +137,7 @@ public class Module4HandMenu : BaseWindow,IQRCode
     }
     private void OnReturnPressed()
     {
-        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
+        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonPressAudio();
     }
 
     private async void OnReturnRelease()
@@ -146,7 +146,7 @@ public class Module4HandMenu : BaseWindow,IQRCode
         {
             return;
         }
-        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonPressAudio();
+        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
         await UniTask.Delay(TimeSpan.FromMilliseconds(245));
         if (!isScanning)
         {

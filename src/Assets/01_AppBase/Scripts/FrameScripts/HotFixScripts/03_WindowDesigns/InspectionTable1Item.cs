@@ -38,7 +38,7 @@ public class InspectionTable1Item : ChildBaseWindow
     private async void OnEventRelease()
     {
         if (!_eventInteractable.HasFocus && !_eventPressableButtonHoloLens2.IsTouching) return;
-        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonPressAudio();
+        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
         await UniTask.Delay(TimeSpan.FromMilliseconds(245));
         ListenerFrameComponent.Instance.inspectionTable1.OnSelect(_itemType, itemIndex);
     }

@@ -79,8 +79,9 @@ public class CentrifugalPumpCatchFireSubmitSceneComponent : SceneComponent
         }
         else
         {
-            await OnSubmit();
             Debug.Log("上传失败");
+            await Cysharp.Threading.Tasks.UniTask.Delay(TimeSpan.FromSeconds(1));
+            OnSubmit();
         }
 
         Debug.Log(result);

@@ -39,7 +39,7 @@ public class InspectionTable3Item : ChildBaseWindow
         {
             return;
         }
-        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonPressAudio();
+        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
         await UniTask.Delay(245);
         ListenerFrameComponent.Instance.inspectionTable3.OnSelect(_itemType, itemIndex);
     }

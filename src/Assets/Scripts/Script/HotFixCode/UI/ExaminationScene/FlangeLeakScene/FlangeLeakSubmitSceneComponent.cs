@@ -77,8 +77,9 @@ public class FlangeLeakSubmitSceneComponent : SceneComponent
         }
         else
         {
-            await OnSubmit();
             Debug.Log("上传失败");
+            await UniTask.Delay(1000);
+            OnSubmit();
         }
 
         Debug.Log(result);

@@ -84,8 +84,9 @@ public class Module3SubmitSceneComponent : SceneComponent
         }
         else
         {
-            await OnSubmit();
             Debug.Log("上传失败");
+            await UniTask.Delay(TimeSpan.FromSeconds(1));
+            OnSubmit();
         }
         Debug.Log(result);
     }

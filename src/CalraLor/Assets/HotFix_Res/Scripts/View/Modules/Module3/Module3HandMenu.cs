@@ -112,7 +112,7 @@ public class Module3HandMenu : BaseWindow,IQRCode
 
     private void OnInspectionTablePressed()
     {
-        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
+        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonPressAudio();
     }
 
     private async void OnInspectionTableReleased()
@@ -120,7 +120,7 @@ public class Module3HandMenu : BaseWindow,IQRCode
         if (_inspectionTableInteractable.HasFocus == false &&
             _inspectionTablePressableButtonHoloLens2.IsTouching == false)
             return;
-        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonPressAudio();
+        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
         await UniTask.Delay(TimeSpan.FromMilliseconds(245));
         if (GetViewState(typeof(InspectionTable2)))
         {
@@ -153,7 +153,7 @@ public class Module3HandMenu : BaseWindow,IQRCode
 
     private void OnReturnPressed()
     {
-        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
+        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonPressAudio();
     }
 
     private async void OnReturnRelease()
@@ -161,7 +161,7 @@ public class Module3HandMenu : BaseWindow,IQRCode
         if (_returnInteractable.HasFocus == false &&
             _returnPressableButtonHoloLens2.IsTouching == false)
             return;
-        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonPressAudio();
+        ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
         await UniTask.Delay(TimeSpan.FromMilliseconds(245));
         //第一次返回
         if (!isScanning)
