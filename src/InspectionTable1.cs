@@ -259,14 +259,14 @@ public class InspectionTable1 : BaseWindow
     [AddListenerEvent]
     public int Score()
     {
-        int a = 0;
+        int score = 0;
         foreach (var item in _tankArea)
         {
             if (item.isSelect)
             {
                 if (Inspection[InspectionTable1ItemType.TankArea].Contains(item.itemIndex))
                 {
-                    a = a + 2;
+                    score = score + 2;
                 }
             }
         }
@@ -277,7 +277,7 @@ public class InspectionTable1 : BaseWindow
             {
                 if (Inspection[InspectionTable1ItemType.PumpingArea].Contains(item.itemIndex))
                 {
-                    a = a + 2;
+                    score = score + 2;
                 }
             }
         }
@@ -288,11 +288,11 @@ public class InspectionTable1 : BaseWindow
             {
                 if (Inspection[InspectionTable1ItemType.DCS].Contains(item.itemIndex))
                 {
-                    a = a + 2;
+                    score = score + 2;
                 }
             }
         }
 
-        return a;
+        return score;
     }
 }
