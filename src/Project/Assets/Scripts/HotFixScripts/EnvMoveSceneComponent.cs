@@ -66,7 +66,7 @@ public class EnvMoveSceneComponent : SceneComponent, IQRCode
             return;
         }
 
-        string envMove = JsonUtility.ToJson((moveData));
+        string envMove = JsonUtility.ToJson(moveData);
         FileOperationComponent.SaveTextToLoad(DataFrameComponent.Path_DeviceStorage(false),
             SceneManager.GetActiveScene().name + "EnvMove.json", envMove);
     }

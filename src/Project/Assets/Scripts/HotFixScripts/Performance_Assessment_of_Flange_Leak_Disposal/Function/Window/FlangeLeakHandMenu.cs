@@ -63,7 +63,7 @@ public class FlangeLeakHandMenu : BaseWindow, IQRCode
 
         ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
 
-        await UniTask.Delay(TimeSpan.FromMilliseconds((double)(1000.0f / 60.0f * 14.7f)), false,
+        await UniTask.Delay(TimeSpan.FromMilliseconds(1000.0f / 60.0f * 14.7f), false,
             PlayerLoopTiming.Update);
 
         if (GetViewState(typeof(EnvMove)))
@@ -79,7 +79,7 @@ public class FlangeLeakHandMenu : BaseWindow, IQRCode
     [AddListenerEvent]
     private void MoveToHandMenuCanvas()
     {
-        transform.SetParent(((EntityItem)GetEntity("HandMenuCanvas")).transform);
+        transform.SetParent(GetEntity("HandMenuCanvas").transform);
         transform.localPosition = new Vector3(0, 0, 0);
         transform.localRotation = Quaternion.identity;
         transform.localScale = new Vector3(1, 1, 1);
@@ -132,7 +132,7 @@ public class FlangeLeakHandMenu : BaseWindow, IQRCode
 
         ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
 
-        await UniTask.Delay(TimeSpan.FromMilliseconds((double)(1000.0f / 60.0f * 14.7f)), false,
+        await UniTask.Delay(TimeSpan.FromMilliseconds(1000.0f / 60.0f * 14.7f), false,
             PlayerLoopTiming.Update);
 
         if (!isScanning)
