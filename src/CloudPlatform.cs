@@ -18,7 +18,7 @@ public class CloudPlatform
     public static async UniTask<string> SendRequest(string requestJsonData)
     {
         var request = new UnityWebRequest();
-        request.SetRequestHeader("Content-Type", $"{"application/json"};charset={"utf-8"}");
+        request.SetRequestHeader("Content-Type", "application/json;charset=utf-8");
         request.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(requestJsonData));
         request.method = "POST";
         request.url = loginUrl;
@@ -56,7 +56,7 @@ public class CloudPlatform
     public static async UniTask<string> SendRequest(string url, Dictionary<string, string> requestData)
     {
         var request = new UnityWebRequest();
-        request.SetRequestHeader("Content-Type", $"{"application/json"};charset={"utf-8"}");
+        request.SetRequestHeader("Content-Type", "application/json;charset=utf-8");
         request.method = "POST";
         request.url = url + DictionaryToString(requestData);
         Debug.Log(url);
@@ -77,8 +77,7 @@ public class CloudPlatform
             { "userAutoid", userId },
             { "key", "YOUR_PLATFORM_KEY" },
         };
-        string response = await SendRequest(experimentUrl, requestData);
-        return response;
+        return await SendRequest(experimentUrl, requestData);
     }
 
     /// <summary>
@@ -98,8 +97,7 @@ public class CloudPlatform
             { "mode", "3" },
             { "type", "study" },
         };
-        string response = await SendRequest(expStepUrl, requestData);
-        return response;
+        return await SendRequest(expStepUrl, requestData);
     }
 
     /// <summary>
